@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour
+{
+    void Start()
+    {
+        DontDestroyOnLoad(this.gameObject);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
