@@ -40,6 +40,10 @@ public class Floor : MonoBehaviour
         if (col.gameObject.CompareTag("Rat"))
         {
             HowManyCaught += 1;
+            if (HowManyCaught == 1)
+            {
+                GameDataManager.Instance.AddCoins(5);
+            }
             Time.timeScale = 0f;
             Cursor.lockState = CursorLockMode.None;
         }

@@ -26,6 +26,18 @@ public class GameDataManager : MonoBehaviour {
         }
     }
 
+    public void InitializeData(int coinBalance, string email, bool[] purchasedItems) {
+        CoinBalance = coinBalance;
+        UserEmail = email;
+        PurchasedItems = purchasedItems;
+    }
+
+    // Adds coins won (or, when negative, spent) and sends the new balance to the server
+    public void AddCoins(int coins) {
+        CoinBalance += coins;
+        StartCoroutine(UpdateCoinsOnServer());
+    }
+
     // This specifically handles the ownership boolean
     public IEnumerator SyncPurchaseToServer(int itemIndex) {
         WWWForm form = new WWWForm();

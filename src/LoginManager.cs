@@ -73,7 +73,7 @@ public class LoginManager : MonoBehaviour {
                 if (data != null && data.status == "success") {
                     statusText.text = "Welcome, " + data.display_name + "!";
                     
-                    SaveManager.Instance.InitializeData(data.coin_balance, data.email, data.purchased_items);
+                    GameDataManager.Instance.InitializeData(data.coin_balance, data.email, data.purchased_items);
                     
                     SceneManager.LoadScene("Hub");
                 } else {

@@ -35,6 +35,7 @@ public class Points : MonoBehaviour
             FindAnyObjectByType<Audio_Manager>().Play("Arrow_Hit");
             CoinAdd.text = "+5 Coins";
             CoinsAdd = 5;
+            GameDataManager.Instance.AddCoins(CoinsAdd);
             Cursor.lockState = CursorLockMode.None;
         }
         if (col.gameObject.CompareTag("Hit2"))
@@ -48,6 +49,7 @@ public class Points : MonoBehaviour
             FindAnyObjectByType<Audio_Manager>().Play("Arrow_Hit");
             CoinAdd.text = "+3 Coins";
             CoinsAdd = 3;
+            GameDataManager.Instance.AddCoins(CoinsAdd);
             Cursor.lockState = CursorLockMode.None;
         }
         if (col.gameObject.CompareTag("Hit3"))
@@ -61,6 +63,7 @@ public class Points : MonoBehaviour
             FindAnyObjectByType<Audio_Manager>().Play("Arrow_Hit");
             CoinAdd.text = "+1 Coins";
             CoinsAdd = 1;
+            GameDataManager.Instance.AddCoins(CoinsAdd);
             Cursor.lockState = CursorLockMode.None;
         }
         if (col.gameObject.CompareTag("Hit4"))

@@ -31,6 +31,7 @@ public class TomahawkHit : MonoBehaviour
             Empty.transform.position = gameObject.transform.position;
             CoinText.text = "+1 Coins";
             Coinsadd = 1;
+            GameDataManager.Instance.AddCoins(Coinsadd);
             Cursor.lockState = CursorLockMode.None;
             gameObject.SetActive(false);
         }
@@ -42,6 +43,7 @@ public class TomahawkHit : MonoBehaviour
             Empty.transform.position = gameObject.transform.position;
             CoinText.text = "+3 Coins";
             Coinsadd = 3;
+            GameDataManager.Instance.AddCoins(Coinsadd);
             Cursor.lockState = CursorLockMode.None;
             gameObject.SetActive(false);
         }
@@ -53,6 +55,7 @@ public class TomahawkHit : MonoBehaviour
             Empty.transform.position = gameObject.transform.position;
             CoinText.text = "+5 Coins";
             Coinsadd = 5;
+            GameDataManager.Instance.AddCoins(Coinsadd);
             Cursor.lockState = CursorLockMode.None;
             gameObject.SetActive(false);
         }
