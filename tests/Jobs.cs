@@ -230,11 +230,11 @@ public class PortalJobs : IDisposable
     // A new login shows what the portal holds.
     [Theory]
     [InlineData("click Level 1|frames 1|hit Arrow Hit1", 55, false)]
-    [InlineData("click Open Shop|click Item 2|click Item 2|click Item 3", 20, true)]
-    public void CoinsAndPurchasesReachThePortalOnlyWhenAffordable(string play, int coins, bool item2Owned)
+    [InlineData("click Open Shop|click Item 1|click Item 1|click Item 3", 30, true)]
+    public void CoinsAndPurchasesReachThePortalOnlyWhenAffordable(string play, int coins, bool item1Owned)
     {
         Run($"{Alice}|{play}|frames 1|scene Main_Menu|{Alice}");
         var data = GameDataManager.Instance;
-        Assert.Equal((coins, item2Owned, false), (data.CoinBalance, data.PurchasedItems[2], data.PurchasedItems[3]));
+        Assert.Equal((coins, item1Owned, false), (data.CoinBalance, data.PurchasedItems[1], data.PurchasedItems[3]));
     }
 }
