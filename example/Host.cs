@@ -32,7 +32,6 @@ public static class Host
 
     static bool Run(string command, string args)
     {
-        string[] numbers = args.Split(' ');
         switch (command)
         {
             case "scene":
@@ -52,7 +51,8 @@ public static class Host
                 if (command == "down") Input.Press(key); else Input.Release(key);
                 return true;
             case "mouse":
-                Input.MoveMouse(float.Parse(numbers[0]), float.Parse(numbers[1]));
+                var xy = args.Split(' ');
+                Input.MoveMouse(float.Parse(xy[0]), float.Parse(xy[1]));
                 return true;
             case "frames":
                 for (int i = int.Parse(args); i > 0; i--) Engine.Frame(1f / 60f);

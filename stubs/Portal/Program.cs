@@ -16,13 +16,9 @@ portal.Start();
 Console.WriteLine("Portal stand-in listening on " + string.Join(", ", portal.Urls));
 portal.WaitForShutdown();
 
-public class PortalUser
+public record PortalUser(string email, string password, string display_name, bool[] purchased_items)
 {
-    public string email { get; set; }
-    public string password { get; set; }
-    public string display_name { get; set; }
     public int coin_balance { get; set; }
-    public bool[] purchased_items { get; set; }
 }
 
 public static class PortalServer

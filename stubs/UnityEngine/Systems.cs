@@ -119,9 +119,8 @@ namespace UnityEngine
     {
         public Vector3 linearVelocity;
         public bool freezeRotation;
-        public float mass = 1f;
 
-        public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += (mode == ForceMode.Impulse ? force : force * Time.deltaTime) / mass;
+        public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
 
         // One fixed step; the ground holds up the collider's bottom.
         internal void Step()
