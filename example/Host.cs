@@ -102,6 +102,7 @@ public static class Host
     {
         null => "null",
         UnityEngine.Object o => o == null ? "null" : o.name,
+        Sound s => s.name,
         string s => "\"" + s + "\"",
         IEnumerable items => "[" + string.Join(", ", items.Cast<object>().Select(Format)) + "]",
         _ => value.ToString()

@@ -206,7 +206,7 @@ public class PortalJobs : IDisposable
         var status = Get("Status").GetComponent<TMP_Text>();
         Run("type Email bob@example.com|down Tab|frames 1|up Tab");
         Assert.Equal("Password", EventSystem.current.currentSelectedGameObject.name);
-        Run("type Password builder|down Return|frames 1");
+        Run("type Password builder|down Return|frames 2");
         Assert.Equal("Welcome, Bob!", status.text);
         Assert.Equal("Hub", ActiveScene);
         var data = GameDataManager.Instance;

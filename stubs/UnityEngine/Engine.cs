@@ -162,8 +162,9 @@ namespace UnityEngine
                 Run("FixedUpdate");
                 foreach (var body in Live().Select(g => g.GetComponent<Rigidbody>()).Where(b => b != null)) body.Step();
             }
+            var running = coroutines.ToList();
             Run("Update");
-            foreach (var c in coroutines.ToList()) if (!Next(c.Item1, c.Item2)) coroutines.Remove(c);
+            foreach (var c in running) if (!Next(c.Item1, c.Item2)) coroutines.Remove(c);
             Flush();
             if (nextScene != null)
             {
