@@ -8,6 +8,7 @@ public class Floor : MonoBehaviour
     public GameObject Win;
     public GameObject Lose;
     public TMP_Text CoinAdd;
+    float Timer = 1; // a second for the rats to land
 
     void Start()
     {
@@ -17,14 +18,15 @@ public class Floor : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (HowManyCaught >= 1)
+        Timer -= Time.deltaTime;
+        if (HowManyCaught >= 1 && !Win.activeSelf)
         {
             Win.SetActive(true);
             Lose.SetActive(false);
             FindAnyObjectByType<Audio_Manager>().Play("Win");
             CoinAdd.text = "+5 Coins";
         }
-        if (HowManyCaught < 1)
+        if (HowManyCaught < 1 && Timer <= 0 && !Lose.activeSelf)
         {
             Lose.SetActive(true);
             Win.SetActive(false);

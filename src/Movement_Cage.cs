@@ -36,22 +36,22 @@ public class Movement_Cage : MonoBehaviour
         {
             if (MoveForward)
             {
-                Z += 0.1f;
+                Z += 6 * Time.deltaTime;
                 transform.position = new (X, 10f, Z);
             }
             if (MoveBackwards)
             {
-                Z -= 0.1f;
+                Z -= 6 * Time.deltaTime;
                 transform.position = new (X, 10f, Z);
             }
             if (MoveRight)
             {
-                X += 0.1f;
+                X += 6 * Time.deltaTime;
                 transform.position = new (X, 10f, Z);
             }
             if (MoveLeft)
             {
-                X -= 0.1f;
+                X -= 6 * Time.deltaTime;
                 transform.position = new (X, 10f, Z);
             }
 

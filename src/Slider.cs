@@ -49,12 +49,12 @@ public class Slider : MonoBehaviour
             }
             if (moveRight == true)
             {
-                X += 0.35f; ;
+                X += 21 * Time.deltaTime;
                 transform.position = new Vector3(X, 25, 0);
             }
             if (moveLeft == true)
             {
-                X -= 0.35f;                
+                X -= 21 * Time.deltaTime;                
                 transform.position = new Vector3(X, 25, 0);
             }
         }

@@ -21,7 +21,7 @@ public class Target : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Mouse0))
+        if (Input.GetKeyDown(KeyCode.Mouse0) && !Clicked)
         {
             Clicked = true;
             print("Clicked");

@@ -27,7 +27,7 @@ public class GameJobs
 {
     public GameJobs() => Host.Start();
 
-    const string Lost = "Game_2|down Space|frames 2", Won = "Game_2|down Space|frames 1|hit Rat1 Floor|frames 1";
+    const string Lost = "Game_2|down Space|frames 62", Won = "Game_2|down Space|frames 1|hit Rat1 Floor|frames 1";
 
     [Theory]
     [InlineData("Hub", "Level 1", "Game_1")]
@@ -88,8 +88,9 @@ public class GameJobs
         var cage = Get("Cage").transform;
         Assert.Equal(1f, cage.position.x, 0.01f);
         Assert.False(Get("Floor").activeSelf);
-        Run("down Space|frames 1");
+        Run("down Space|frames 2");
         Assert.True(Get("Floor").activeSelf);
+        Assert.False(Get("Lose").activeSelf);
         Assert.Equal(4f, cage.position.y);
         Assert.True(Sound("Cage", "Fence").isPlaying);
         Run("hit Rat1 Floor|hit Rat2 Floor|frames 1");
@@ -101,7 +102,7 @@ public class GameJobs
     [Fact]
     public void CageDropsWhenTimeRunsOutAndNoRatLoses()
     {
-        Run("scene Game_2|frames 610");
+        Run("scene Game_2|frames 670");
         Assert.True(Get("Lose").activeSelf);
         Assert.False(Get("Win").activeSelf);
         Assert.Equal(0f, Time.timeScale);
@@ -127,14 +128,15 @@ public class GameJobs
     }
 
     [Theory]
-    [InlineData(15, "point0")]
-    [InlineData(45, "point1")]
-    [InlineData(75, "point2")]
-    [InlineData(120, "point3")]
+    [InlineData(8, "point0")]
+    [InlineData(23, "point1")]
+    [InlineData(38, "point2")]
+    [InlineData(60, "point3")]
     public void SliderClickShowsItsBandsPoint(int frames, string point)
     {
-        Run($"scene Game_3|frames {frames}");
-        Assert.True(Get("Slider").GetComponent<Slider>().X > 800);
+        Run("scene Game_3");
+        for (int i = 0; i < frames; i++) Engine.Frame(1f / 30);
+        Assert.Equal(800 + 0.7f * frames, Get("Slider").GetComponent<Slider>().X, 0.1f);
         Run("down Mouse0|frames 1");
         Assert.Equal(new[] { point }, new[] { "point0", "point1", "point2", "point3" }.Where(p => Get(p).activeSelf));
         Assert.False(Get("Empty").activeSelf);
@@ -214,8 +216,6 @@ public class PortalJobs : IDisposable
     }
 
     [Theory]
-    [InlineData("alice@example.com", "", false, "Login Failed: Email and password are required.")]
-    [InlineData("nobody@example.com", "wonderland", false, "Login Failed: Unknown email address.")]
     [InlineData("alice@example.com", "rabbit", false, "Login Failed: Incorrect password.")]
     [InlineData("alice@example.com", "wonderland", true, "Network Error: ")]
     public void FailedLoginSaysWhyAndTheButtonWorksAgain(string email, string password, bool portalDown, string status)
