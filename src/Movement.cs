@@ -42,19 +42,19 @@ public class Movement : MonoBehaviour
 
     void Update()
 {
-    // 1. Ground Check
+    // Ground Check
     isGrounded = Physics.Raycast(transform.position, Vector3.down, playerHeight / 2 + 0.1f, groundLayer);
 
-    // 2. Get Input
+    // Get Input
     float inputX = Input.GetAxis("Horizontal");
     float inputZ = Input.GetAxis("Vertical");
 
-    // 3. Calc Move Direction
+    // Calc Move Direction
     moveInputDirection = (transform.right * inputX + transform.forward * inputZ).normalized;
 
     IsntWalking = moveInputDirection.magnitude < 0.1f;
     
-    // 4. Handle Jumping
+    // Handle Jumping
     if (Input.GetButtonDown("Jump") && isGrounded)
     {
         rb.AddForce(Vector3.up * jumpForce, ForceMode.Impulse);
