@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Spin : MonoBehaviour
 {
-    float r;
+    float velocity;
     public float target;
     public int WinOrLose;
     public GameObject WinButton;
@@ -29,7 +29,7 @@ public class Spin : MonoBehaviour
 
     void Update()
     {
-        float angle = Mathf.SmoothDampAngle(transform.eulerAngles.z, target, ref r, 0.2f);
+        float angle = Mathf.SmoothDampAngle(transform.eulerAngles.z, target, ref velocity, 0.2f);
         transform.rotation = Quaternion.Euler(0, 0, angle);
 
         if (IsSpinning == true)
