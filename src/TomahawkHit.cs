@@ -12,7 +12,7 @@ public class TomahawkHit : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Destroy(Controls.gameObject);
+        Destroy(Controls);
     }
 
     // Update is called once per frame
